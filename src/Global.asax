@@ -1,0 +1,1 @@
+<%@ Application Inherits="MvcRemoteValidation.MvcApplication" Language="C#" %>
