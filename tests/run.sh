@@ -41,9 +41,13 @@ add_user() {
     [ "$(curl -s -o /dev/null -w '%{http_code} %{redirect_url}' -b "$jar" -c "$jar" -d Name=Jack "$url/Home/Create")" = "302 $url/" ] &&
     page / | grep -q '<li>Jack</li>' &&
     [ "$(page '/Home/IsUnique_Available?name=Jack')" = '"Jack 已经存在。"' ] &&
-    [ "$(curl -s -b "$fresh" -c "$fresh" "$url/Home/IsUnique_Available?name=Jack")" = true ]
+    [ "$(curl -s -b "$fresh" -c "$fresh" "$url/Home/IsUnique_Available?name=Jack")" = true ] || return 1
+    for name in Jack ''; do
+        [ "$(curl -s -o /dev/null -w '%{http_code}' -b "$jar" -c "$jar" -d "Name=$name" "$url/Home/Create")" = 200 ] || return 1
+    done
+    [ $(page / | grep -c '<li>') = 3 ]
 }
-check "a created user is listed and taken in its session only" add_user
+check "a created user is listed and taken in its session only; a taken or empty name is refused" add_user
 
 error_view() {
     answer=$(curl -s -w '%{http_code}' -b "$jar" --data-urlencode 'Name=<b>x</b>' "$url/Home/Create")

@@ -26,6 +26,14 @@ namespace MvcRemoteValidation.Controllers
         [HttpPost]
         public ActionResult Create(User user)
         {
+            // [Remote] runs only in the browser, so the name is checked here again.
+            var available = IsUnique_Available(user.Name).Data;
+            if (!true.Equals(available))
+                ModelState.AddModelError("Name", (string)available);
+
+            if (!ModelState.IsValid)
+                return View(user);
+
             try
             {
                 UserService.Create(user);
