@@ -64,7 +64,7 @@ namespace MvcRemoteValidation.Controllers
                 return Json(true, JsonRequestBehavior.AllowGet);
 
             var errorMessage = String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} 已经存在。", name);
-                return Json((object)errorMessage, JsonRequestBehavior.AllowGet);
+            return Json(errorMessage, JsonRequestBehavior.AllowGet);
         }
 
 	}
